@@ -83,6 +83,7 @@ public class LaserUnit : MonoBehaviour
 				benefit = GM.instance.dataManager.getCurUser().curLevel.Value*benefit;
 			}
 			GM.instance.dataManager.getCurUser().addGold(benefit);
+			GM.instance.dataManager.getCurUser().collectFruitNum.Value++;
 			Transform splashPrefab = GM.instance.dataManager.getCurUser().itemManager.slicerEffectPrefab;
 			SpawnPool pool = PoolManager.Pools["Items"];
 			Transform splashE = pool.Spawn(splashPrefab);
