@@ -15,7 +15,7 @@ public class LaserMgr : MonoBehaviour {
 	}
 
 	void Save(){
-		
+		GM.instance.dataManager.getCurUser ().save ();
 	}
 
 	public void SaveLaser(){

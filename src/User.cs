@@ -19,15 +19,35 @@ public class User {
 	public int offlineBenefit;
 	public ItemManager itemManager;
 
+	/// <summary>
+	/// Loads the saved progress, or starts afresh on a first run.
+	/// </summary>
 	public void init(){
-		gold = new ReactiveProperty<float> (0);
-		curLevel = new ReactiveProperty<int> (1);
-		exp = new ReactiveProperty<float> (0);
+		gold = new ReactiveProperty<float> (PlayerPrefs.GetFloat ("gold", 0));
+		curLevel = new ReactiveProperty<int> (PlayerPrefs.GetInt ("curLevel", 1));
+		exp = new ReactiveProperty<float> (PlayerPrefs.GetFloat ("exp", 0));
 		collectFruitNum = new ReactiveProperty<int> (0);
 		foreach (ItemType type in System.Enum.GetValues (typeof(ItemType))) {
-			buyCounts [type] = new ReactiveProperty<int> (0);
+			buyCounts [type] = new ReactiveProperty<int> (PlayerPrefs.GetInt (type.ToString (), 0));
 		}
 		refreshMinFruitBenift ();
+		// Each whole minute away pays a minute's fruits at the lowest fruit benefit.
+		string saveTime = PlayerPrefs.GetString ("saveTime", string.Empty);
+		if (saveTime != string.Empty) {
+			int minutes = (int)(System.DateTime.UtcNow - new System.DateTime (long.Parse (saveTime))).TotalMinutes;
+			offlineBenefit = (int)(minutes * fruitBenifit * minFruitBenifit);
+		}
+	}
+
+	public void save(){
+		PlayerPrefs.SetFloat ("gold", gold.Value);
+		PlayerPrefs.SetInt ("curLevel", curLevel.Value);
+		PlayerPrefs.SetFloat ("exp", exp.Value);
+		foreach (KeyValuePair<ItemType, ReactiveProperty<int>> count in buyCounts) {
+			PlayerPrefs.SetInt (count.Key.ToString (), count.Value.Value);
+		}
+		PlayerPrefs.SetString ("saveTime", System.DateTime.UtcNow.Ticks.ToString ());
+		PlayerPrefs.Save ();
 	}
 
 	public ReactiveProperty<int> getItemBuyCount(ItemType type){

@@ -150,6 +150,42 @@ public class JobTests {
 		Assert.False (Engine.press ("Canvas/LevelUp"));
 	}
 
+	// Quits, then starts again as if that had been some minutes ago.
+	void restartAfterMinutes (int minutes) {
+		Engine.quit ();
+		PlayerPrefs.SetString ("saveTime", System.DateTime.UtcNow.AddMinutes (-minutes).Ticks.ToString ());
+		build ();
+		Engine.step (0.02f);
+		stopAutoFire ();
+	}
+
+	[Fact]
+	public void progressIsKeptAndTimeAwayPaysOfflineEarnings () {
+		start ();
+		user.gold.Value = 50;
+		user.addItemBuyCount (ItemType.Banana);
+		restartAfterMinutes (3);
+		Assert.Equal (50, user.gold.Value);
+		Assert.Equal (1, user.getItemBuyCount (ItemType.Banana).Value);
+		Assert.False (Engine.press ("Canvas/OfflineUI/Collect"));
+		Engine.step (1.1f);
+		// 3 minutes x 60 fruits a minute x the lowest benefit, Apple's 1.
+		Assert.Equal ("$180", textAt ("Canvas/OfflineUI/Benifit"));
+		Assert.True (Engine.press ("Canvas/OfflineUI/Collect"));
+		Assert.Equal (230, user.gold.Value);
+		Assert.Null (GameObject.Find ("Canvas/OfflineUI"));
+		// Without a video the double collect pays nothing and leaves the panel open.
+		restartAfterMinutes (2);
+		Assert.True (Engine.press ("Canvas/OfflineUI/Double"));
+		Assert.Equal (230, user.gold.Value);
+		Assert.NotNull (GameObject.Find ("Canvas/OfflineUI"));
+		// With a video the host's callback pays double.
+		HostActivity.videoReady = true;
+		Assert.True (Engine.press ("Canvas/OfflineUI/Double"));
+		Assert.Contains ("host: sendEventData(offline_collect&{\"coin\":240,\"rv_ready\":true,\"multiple\":2})", output.ToString ());
+		Assert.Null (GameObject.Find ("Canvas/OfflineUI"));
+	}
+
 	[Fact]
 	public void theBonusShowsAtItsThresholdForTenSecondsAndPays () {
 		start ();

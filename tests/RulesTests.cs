@@ -8,6 +8,7 @@ using Xunit;
 public class RulesTests {
 	static User newUser () {
 		Engine.clear ();
+		PlayerPrefs.DeleteAll ();
 		new GameObject ("GM").AddComponent<GM> ();
 		return GM.instance.dataManager.getCurUser ();
 	}
