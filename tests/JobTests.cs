@@ -159,6 +159,29 @@ public class JobTests {
 		stopAutoFire ();
 	}
 
+	// A reward panel counts up to its benefit; then Collect pays it and closes the panel.
+	void collects (string panel, string benefit, float gold) {
+		Assert.False (Engine.press (panel + "/Collect"));
+		Engine.step (1.1f);
+		Assert.Equal (benefit, textAt (panel + "/Benifit"));
+		Assert.True (Engine.press (panel + "/Collect"));
+		Assert.Equal (gold, user.gold.Value);
+		Assert.Null (GameObject.Find (panel));
+	}
+
+	// Without a video the double collect pays nothing and leaves the panel open; with one, the
+	// host's callback pays double.
+	void doubleCollects (string panel, string paidEvent) {
+		float gold = user.gold.Value;
+		Assert.True (Engine.press (panel + "/Double"));
+		Assert.Equal (gold, user.gold.Value);
+		Assert.NotNull (GameObject.Find (panel));
+		HostActivity.videoReady = true;
+		Assert.True (Engine.press (panel + "/Double"));
+		Assert.Contains ("host: sendEventData(" + paidEvent + ")", output.ToString ());
+		Assert.Null (GameObject.Find (panel));
+	}
+
 	[Fact]
 	public void progressIsKeptAndTimeAwayPaysOfflineEarnings () {
 		start ();
@@ -167,23 +190,10 @@ public class JobTests {
 		restartAfterMinutes (3);
 		Assert.Equal (50, user.gold.Value);
 		Assert.Equal (1, user.getItemBuyCount (ItemType.Banana).Value);
-		Assert.False (Engine.press ("Canvas/OfflineUI/Collect"));
-		Engine.step (1.1f);
 		// 3 minutes x 60 fruits a minute x the lowest benefit, Apple's 1.
-		Assert.Equal ("$180", textAt ("Canvas/OfflineUI/Benifit"));
-		Assert.True (Engine.press ("Canvas/OfflineUI/Collect"));
-		Assert.Equal (230, user.gold.Value);
-		Assert.Null (GameObject.Find ("Canvas/OfflineUI"));
-		// Without a video the double collect pays nothing and leaves the panel open.
+		collects ("Canvas/OfflineUI", "$180", 230);
 		restartAfterMinutes (2);
-		Assert.True (Engine.press ("Canvas/OfflineUI/Double"));
-		Assert.Equal (230, user.gold.Value);
-		Assert.NotNull (GameObject.Find ("Canvas/OfflineUI"));
-		// With a video the host's callback pays double.
-		HostActivity.videoReady = true;
-		Assert.True (Engine.press ("Canvas/OfflineUI/Double"));
-		Assert.Contains ("host: sendEventData(offline_collect&{\"coin\":240,\"rv_ready\":true,\"multiple\":2})", output.ToString ());
-		Assert.Null (GameObject.Find ("Canvas/OfflineUI"));
+		doubleCollects ("Canvas/OfflineUI", "offline_collect&{\"coin\":240,\"rv_ready\":true,\"multiple\":2}");
 	}
 
 	[Fact]
@@ -198,22 +208,10 @@ public class JobTests {
 		Assert.Equal (0, user.collectFruitNum.Value);
 		user.collectFruitNum.Value = 100;
 		Assert.True (Engine.press ("Canvas/BonusButton"));
-		Assert.False (Engine.press ("Canvas/BonusUI/Collect"));
-		Engine.step (1.1f);
-		Assert.Equal ("$300", textAt ("Canvas/BonusUI/Benifit"));
-		// Without a video the double collect pays nothing and leaves the panel open.
-		Assert.True (Engine.press ("Canvas/BonusUI/Double"));
-		Assert.Equal (0, user.gold.Value);
-		Assert.True (Engine.press ("Canvas/BonusUI/Collect"));
-		Assert.Equal (300, user.gold.Value);
-		Assert.Null (GameObject.Find ("Canvas/BonusUI"));
-		// With a video the host's callback pays double.
+		collects ("Canvas/BonusUI", "$300", 300);
 		user.collectFruitNum.Value = 100;
 		Engine.press ("Canvas/BonusButton");
-		HostActivity.videoReady = true;
-		Assert.True (Engine.press ("Canvas/BonusUI/Double"));
-		Assert.Contains ("host: sendEventData(bonus_collect&{\"coin\":600,\"rv_ready\":true,\"multiple\":2})", output.ToString ());
-		Assert.Null (GameObject.Find ("Canvas/BonusUI"));
+		doubleCollects ("Canvas/BonusUI", "bonus_collect&{\"coin\":600,\"rv_ready\":true,\"multiple\":2}");
 	}
 
 	static bool[] titles () {
