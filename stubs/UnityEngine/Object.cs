@@ -154,10 +154,10 @@ namespace UnityEngine {
 
 		// An active object by name, or by a path of names from a parent down.
 		public static GameObject Find (string name) {
-			int slash = name.IndexOf ('/');
+			string[] path = name.Split (new[] { '/' }, 2);
 			foreach (GameObject g in Engine.objects) {
-				Transform t = slash < 0 ? g.transform : g.transform.Find (name.Substring (slash + 1));
-				if (g.name == (slash < 0 ? name : name.Substring (0, slash)) && t != null && t.gameObject.activeInHierarchy) {
+				Transform t = g.name != path [0] ? null : path.Length == 1 ? g.transform : g.transform.Find (path [1]);
+				if (t != null && t.gameObject.activeInHierarchy) {
 					return t.gameObject;
 				}
 			}
