@@ -66,8 +66,6 @@ namespace UnityEngine {
 					c.destroyed = true;
 				}
 				Engine.objects.Remove (g);
-			} else if (o is Component c) {
-				c.gameObject.components.Remove (c);
 			}
 			o.destroyed = true;
 		}
