@@ -28,12 +28,18 @@ public class JobTests {
 		}
 	}
 
-	// A first run whose lasers do not fire on their own, so that only the test moves the gold.
-	void start () {
-		PlayerPrefs.DeleteAll ();
+	// Runs the first frame, then stops the lasers firing on their own, so that only the test
+	// moves the gold.
+	void launch () {
 		build ();
 		Engine.step (0.02f);
 		stopAutoFire ();
+	}
+
+	// A first run.
+	void start () {
+		PlayerPrefs.DeleteAll ();
+		launch ();
 		Engine.step (0.08f);
 	}
 
@@ -154,9 +160,7 @@ public class JobTests {
 	void restartAfterMinutes (int minutes) {
 		Engine.quit ();
 		PlayerPrefs.SetString ("saveTime", System.DateTime.UtcNow.AddMinutes (-minutes).Ticks.ToString ());
-		build ();
-		Engine.step (0.02f);
-		stopAutoFire ();
+		launch ();
 	}
 
 	// A reward panel counts up to its benefit; then Collect pays it and closes the panel.
