@@ -216,8 +216,6 @@ public class UICtrl : MonoBehaviour {
 			MyTools.instance.offlineData(0, false, 2);
 			return;
 		}
-		GM.instance.dataManager.getCurUser ().addGold (GM.instance.dataManager.getCurUser().offlineBenefit*2);
-		offlineUi.SetActive (false);
 	}
 
 	/// <summary>
@@ -312,13 +310,6 @@ public class UICtrl : MonoBehaviour {
 			// With no reward video it reports and returns, leaving the panel open.
 			return;
 		}
-		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[0]; 
-		float valueGrowth = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
-		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)valueGrowth;
-
-		GM.instance.dataManager.getCurUser ().addGold (benifit*2);
-		bonusUi.SetActive (false);
-		GM.instance.dataManager.getCurUser().collectFruitNum.Value = 0;
 	}
 
 	public void onBonusDoubleCollect() {

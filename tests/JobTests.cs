@@ -174,8 +174,8 @@ public class JobTests {
 	}
 
 	// Without a video the double collect pays nothing and leaves the panel open; with one, the
-	// host's callback pays double.
-	void doubleCollects (string panel, string paidEvent) {
+	// host's callback pays double, once.
+	void doubleCollects (string panel, string paidEvent, float paid) {
 		float gold = user.gold.Value;
 		Assert.True (Engine.press (panel + "/Double"));
 		Assert.Equal (gold, user.gold.Value);
@@ -183,6 +183,7 @@ public class JobTests {
 		HostActivity.videoReady = true;
 		Assert.True (Engine.press (panel + "/Double"));
 		Assert.Contains ("host: sendEventData(" + paidEvent + ")", output.ToString ());
+		Assert.Equal (gold + paid, user.gold.Value);
 		Assert.Null (GameObject.Find (panel));
 	}
 
@@ -197,7 +198,7 @@ public class JobTests {
 		// 3 minutes x 60 fruits a minute x the lowest benefit, Apple's 1.
 		collects ("Canvas/OfflineUI", "$180", 230);
 		restartAfterMinutes (2);
-		doubleCollects ("Canvas/OfflineUI", "offline_collect&{\"coin\":240,\"rv_ready\":true,\"multiple\":2}");
+		doubleCollects ("Canvas/OfflineUI", "offline_collect&{\"coin\":240,\"rv_ready\":true,\"multiple\":2}", 240);
 	}
 
 	[Fact]
@@ -215,7 +216,7 @@ public class JobTests {
 		collects ("Canvas/BonusUI", "$300", 300);
 		user.collectFruitNum.Value = 100;
 		Engine.press ("Canvas/BonusButton");
-		doubleCollects ("Canvas/BonusUI", "bonus_collect&{\"coin\":600,\"rv_ready\":true,\"multiple\":2}");
+		doubleCollects ("Canvas/BonusUI", "bonus_collect&{\"coin\":600,\"rv_ready\":true,\"multiple\":2}", 600);
 	}
 
 	static bool[] titles () {
