@@ -96,7 +96,7 @@ public class LaserUnit : MonoBehaviour
 			fontEffect.localPosition = new Vector3(slices[0].gameObjects[0].transform.localPosition.x,slices[0].gameObjects[0].transform.localPosition.y,-1);
 			fontEffect.GetComponent<TextMesh>().text = benefit+"";
 			fontEffect.GetComponent<MeshRenderer>().material.DOFade(2,0.1f);
-			fontEffect.GetComponent<MeshRenderer>().material.DOFade(0,2f);
+			fontEffect.GetComponent<MeshRenderer>().material.DOFade(0,2f).SetDelay(0.1f);
 			// Returned to the pool after 3 s, once the 2 s fade has ended.
 			pool.Despawn(fontEffect,3);
 			if(slices[0].gameObjects[0].name.StartsWith("Big")){

@@ -96,13 +96,16 @@ public class JobTests {
 		Assert.Equal (new Color (1, 0, 0, 1), Object.FindObjectsOfType<SplashEffectCtrl> ().Single ().GetComponent<SpriteRenderer> ().color);
 		Assert.Contains ("sound: laser", output.ToString ());
 		Assert.Contains ("sound: normal", output.ToString ());
-		// A big fruit pays its benefit times the level.
-		Engine.step (0.4f);
+		// A big fruit pays its benefit times the level, and the pooled text, faded out before,
+		// shows it.
+		Engine.step (3.1f);
 		clearFruits ();
 		user.itemManager.SpawnBig ();
 		Engine.click ();
 		Assert.Equal (4, user.gold.Value);
 		Assert.Contains ("sound: big", output.ToString ());
+		Engine.step (0.5f);
+		Assert.True (Object.FindObjectsOfType<TextMesh> ().Single ().GetComponent<MeshRenderer> ().material.color.a > 0);
 	}
 
 	[Fact]

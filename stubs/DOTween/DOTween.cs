@@ -23,10 +23,33 @@ namespace DG.Tweening {
 		}
 	}
 
+	public class Tween {
+		internal float delay;
+	}
+
+	public static class TweenSettingsExtensions {
+		public static Tween SetDelay (this Tween tween, float delay) {
+			tween.delay = delay;
+			return tween;
+		}
+	}
+
 	public static class ShortcutExtensions {
-		public static void DOFade (this Material material, float endValue, float duration) {
+		public static Tween DOFade (this Material material, float endValue, float duration) {
+			Tween fade = new Tween ();
+			Engine.startCoroutine (null, fadeAfterDelay (fade, material, endValue, duration), false);
+			return fade;
+		}
+
+		// A tween starts on the next frame, after its delay, from the value it finds then.
+		static IEnumerator fadeAfterDelay (Tween fade, Material material, float endValue, float duration) {
+			yield return null;
+			yield return new WaitForSeconds (fade.delay);
 			float start = material.color.a;
-			Engine.startCoroutine (null, DOTween.tween (k => material.color.a = start + (endValue - start) * k, duration), false);
+			IEnumerator frames = DOTween.tween (k => material.color.a = start + (endValue - start) * k, duration);
+			while (frames.MoveNext ()) {
+				yield return frames.Current;
+			}
 		}
 	}
 }
