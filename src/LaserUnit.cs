@@ -45,12 +45,12 @@ public class LaserUnit : MonoBehaviour
 		// Runs on level change and on each upgrade. CancelInvoke drops the old repeat so the new
 		// interval takes effect. The random start delay of 0–1 s staggers the lasers.
 		if(isUnlock){
-			hide();
 			CancelInvoke ();
 			Invoke ("repeatEmit", UnityEngine.Random.value);
 			foreach (Transform t in transform) {
 				t.gameObject.SetActive (true);
 			}
+			hide();
 		}else{
 			foreach (Transform t in transform) {
 				t.gameObject.SetActive (false);
