@@ -27,7 +27,7 @@ public class ItemManager : MonoBehaviour {
 	void Start () {
 		// Registered on the user so lasers can reach the splash and text effect prefabs.
 		GM.instance.dataManager.getCurUser().setItemManager(this);
-		GameObject obj = (GameObject)GameObject.Instantiate (testPrefab.gameObject);
+		GameObject obj = GameObject.Instantiate (testPrefab.gameObject);
 		Slicer2D s2d = obj.GetComponent<Slicer2D> ();
 		polygon = s2d.GetPolygonToSlice ();
 		obj.SetActive (false);
@@ -52,7 +52,7 @@ public class ItemManager : MonoBehaviour {
 		while (true) {
 			initProp();
 			int i = (int)utils.Choose(props);
-			Transform inst = (Transform)GameObject.Instantiate(testPrefab);
+			Transform inst = GameObject.Instantiate(testPrefab);
 			int index = (int)utils.Choose(pos);
 			inst.localPosition = new Vector3(posArr[index].transform.localPosition.x,posArr[index].transform.localPosition.y,0);
 			// Spawns at a random height of 6.35–8 and is pushed inward: point 0 to the right,
@@ -60,7 +60,7 @@ public class ItemManager : MonoBehaviour {
 			if(index == 0 ||index ==1 ){
 				inst.localPosition = new Vector3(posArr[index].transform.localPosition.x,Random.Range(6.35f,8f),0);
 				Vector2 dir = new Vector2(Random.Range(0.35f,3.5f)*(index==0?1:-1),0);
-				Rigidbody2D rb2dd = (Rigidbody2D)inst.GetComponent<Rigidbody2D>();
+				Rigidbody2D rb2dd = inst.GetComponent<Rigidbody2D>();
 				rb2dd.AddForceAtPosition(dir,inst.localPosition);
 
 			}
@@ -82,7 +82,7 @@ public class ItemManager : MonoBehaviour {
 	public void SpawnBig(){
 		int i = (int)utils.Choose(props);
 		SpawnPool shapesPool = PoolManager.Pools[poolName];
-		Transform inst = (Transform)GameObject.Instantiate(testPrefab);
+		Transform inst = GameObject.Instantiate(testPrefab);
 		// The side comes from the fruit type's parity: even types start at posArr[0], odd types at
 		// posArr[1].
 		int index = i%2;
@@ -90,7 +90,7 @@ public class ItemManager : MonoBehaviour {
 		inst.localScale = new Vector3(inst.localScale.x*2,inst.localScale.y*2,inst.localScale.z*2);
 		if(index == 0 ||index ==1 ){
 			Vector2 dir = new Vector2(Random.Range(0.3f,1)*(index==0?1:-1),0);
-			Rigidbody2D rb2dd = (Rigidbody2D)inst.GetComponent<Rigidbody2D>();
+			Rigidbody2D rb2dd = inst.GetComponent<Rigidbody2D>();
 			rb2dd.AddForceAtPosition(dir,inst.localPosition);
 		}
 		if(inst.GetComponent<SpriteRenderer>() != null)
