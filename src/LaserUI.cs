@@ -13,9 +13,9 @@ public class LaserUI : MonoBehaviour {
 	void Start () {
 		data = transform.Find ("Data");
 		buyBtn = transform.Find ("Button");
-		locks = transform.Find(("lock"));
-		title = transform.Find(("title"));
-		title1 = transform.Find(("title (1)"));
+		locks = transform.Find("lock");
+		title = transform.Find("title");
+		title1 = transform.Find("title (1)");
 		GM.instance.dataManager.getCurUser ().getItemBuyCount (type).Subscribe (x => {
 			updateData ();
 			MyTools.instance.upgradeOperation (type.ToString (), x);
