@@ -37,7 +37,7 @@ public class ItemManager : MonoBehaviour {
 
 	void initProp()
 	{
-		for(int i=0;i<5;i++){
+		for(int i=0;i<props.Length;i++){
 			// Only fruit types bought at least once can spawn, and all bought types have equal
 			// odds.
 			if(user.getItemBuyCount((ItemType)i).Value!=0){

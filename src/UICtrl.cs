@@ -246,7 +246,7 @@ public class UICtrl : MonoBehaviour {
 	}
 
 	public void showBonusUI() {
-		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[0]; 
+		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[(int)ItemType.Apple]; 
 		float valueGrowth = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
 		// 3 × threshold × truncated valueGrowth. One purchase with growth 2.7 gives 3 × 150 × 2 =
 		// 900. Growth below 1 gives 0, which hides the panel.
@@ -286,7 +286,7 @@ public class UICtrl : MonoBehaviour {
 			MyTools.instance.bonusCollect(0, false, 1);
 		}
 
-		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[0]; 
+		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[(int)ItemType.Apple]; 
 		float valueGrowth = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
 		// Same formula as showBonusUI. Keep the copies in step.
 		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)valueGrowth;
@@ -313,7 +313,7 @@ public class UICtrl : MonoBehaviour {
 	}
 
 	public void onBonusDoubleCollect() {
-		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[0]; 
+		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[(int)ItemType.Apple]; 
 		float valueGrowth = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
 		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)valueGrowth;
 
