@@ -230,11 +230,11 @@ public class UICtrl : MonoBehaviour {
 
 	void ShowBonusButton() {
 		bonusButton.SetActive (true);
-		ProgressNum scrollNum = bonusButton.GetComponent<ProgressNum> ();
-		scrollNum.init(1f, 0f, 100f);
-		scrollNum.Scroll ();
+		ProgressNum progressNum = bonusButton.GetComponent<ProgressNum> ();
+		progressNum.init(1f, 0f, 100f);
+		progressNum.Scroll ();
 		// Closes the button after change_speed × 0.1 s.
-		Invoke ("CloseBonusButton", scrollNum.change_speed * 0.1f);
+		Invoke ("CloseBonusButton", progressNum.change_speed * 0.1f);
 	}
 
 	void CloseBonusButton() {
@@ -247,10 +247,10 @@ public class UICtrl : MonoBehaviour {
 
 	public void showBonusUI() {
 		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[(int)ItemType.Apple]; 
-		float valueGrowth = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
-		// 3 × threshold × truncated valueGrowth. One purchase with growth 2.7 gives 3 × 150 × 2 =
-		// 900. Growth below 1 gives 0, which hides the panel.
-		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)valueGrowth;
+		float appleBenifit = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
+		// 3 × threshold × truncated Apple benefit. One purchase with a benefit of 2.7 gives
+		// 3 × 150 × 2 = 900. A benefit below 1 gives 0, which hides the panel.
+		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)appleBenifit;
 
 		Debug.Log ("Bonus Benifit:" + benifit);
 		Debug.Log("GM.instance.dataManager.getCurUser ().minFruitBenifit:" + GM.instance.dataManager.getCurUser().minFruitBenifit);
@@ -287,9 +287,9 @@ public class UICtrl : MonoBehaviour {
 		}
 
 		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[(int)ItemType.Apple]; 
-		float valueGrowth = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
+		float appleBenifit = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
 		// Same formula as showBonusUI. Keep the copies in step.
-		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)valueGrowth;
+		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)appleBenifit;
 
 		GM.instance.dataManager.getCurUser ().addGold (benifit);
 		MyTools.instance.bonusCollect (benifit, true, 1);
@@ -314,8 +314,8 @@ public class UICtrl : MonoBehaviour {
 
 	public void onBonusDoubleCollect() {
 		FruitConfig fruitConfig = GM.instance.dataApi.slicerData._FruitConfig[(int)ItemType.Apple]; 
-		float valueGrowth = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
-		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)valueGrowth;
+		float appleBenifit = GM.instance.dataManager.getCurUser().getItemBenifit(ItemType.Apple, float.Parse(fruitConfig.initialValue), float.Parse(fruitConfig.valueGrowth));
+		int benifit = 3* (100 + 50*GM.instance.dataManager.getCurUser().getItemBuyCount(ItemType.fruitBenifit).Value) * (int)appleBenifit;
 
 		GM.instance.dataManager.getCurUser ().addGold (benifit*2);
 		MyTools.instance.bonusCollect (benifit*2, true, 2);
