@@ -59,7 +59,7 @@ public class LaserUnit : MonoBehaviour
 	}
 	void repeatEmit(){
 		// The interval is read once here and stays fixed until initUnLock restarts the repeat.
-		InvokeRepeating ("emit", 0, getInternalTime ());
+		InvokeRepeating ("emit", 0, getIntervalTime ());
 	}
 	public void emit ()
 	{
@@ -114,7 +114,7 @@ public class LaserUnit : MonoBehaviour
 		transform.Find ("Laser").gameObject.SetActive (false);
 
 	}
-	float getInternalTime(){
+	float getIntervalTime(){
 		// interval = initialInterval * intervalCoefficient^count, e.g. 2 s with 0.9 after 2
 		// upgrades gives 1.62 s.
 		return float.Parse(data._LaserConfig.initialInterval)*Mathf.Pow(float.Parse(data._LaserConfig.intervalCoefficient),GM.instance.dataManager.getCurUser().getItemBuyCount((ItemType)uid+6).Value);
