@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job, on the scene as the example builds it.
-public class JobTests {
+// One test a feature, on the scene as the example builds it.
+public class SceneTests {
 	const string fruits = "Canvas/Scroll View/Viewport/Content/Fruits/";
 	const string lasers = "Canvas/Scroll View/Viewport/Content/Lasers/";
 	StringWriter output = new StringWriter ();
