@@ -21,14 +21,14 @@ public class LaserUI : MonoBehaviour {
 			MyTools.instance.upgradeOperation (type.ToString (), x);
 		});
 		GM.instance.dataManager.getCurUser ().gold.Subscribe (x => {
-			// Laser types come after the fruit types. The config row is type - 7, so ItemType
-			// value 7 reads row 0.
-			LaserConfig fData = GM.instance.dataApi.slicerData._LaserConfig [(int)type-6-1];
+			// Laser types come after the fruit types. The config row is type - Laser1, so Laser1
+			// reads row 0.
+			LaserConfig fData = GM.instance.dataApi.slicerData._LaserConfig [type-ItemType.Laser1];
 			float retValue = GM.instance.dataManager.getCurUser ().getItemCal(type,float.Parse (fData.initialPrice), float.Parse (fData.priceCoefficient));
 			buyBtn.GetComponentInChildren<Text> ().text = utils.NumberToString (retValue);
 			// While locked, the handler returns early, so a gold change never enables the button
 			// that initLock disabled.
-			bool isUnlock = GM.instance.dataManager.getCurUser().curLevel.Value >=int.Parse(GM.instance.dataApi.slicerData._LaserConfig[(int)type-6-1].unlockLevel);
+			bool isUnlock = GM.instance.dataManager.getCurUser().curLevel.Value >=int.Parse(GM.instance.dataApi.slicerData._LaserConfig[type-ItemType.Laser1].unlockLevel);
 			if(!isUnlock){
 				return;
 			}
@@ -47,7 +47,7 @@ public class LaserUI : MonoBehaviour {
 	void initLock(){
 		// Unlocked once the current level reaches the configured unlockLevel. A locked row shows
 		// only the lock and the required level.
-		bool isUnlock = GM.instance.dataManager.getCurUser().curLevel.Value>=int.Parse(GM.instance.dataApi.slicerData._LaserConfig[(int)type-6-1].unlockLevel);
+		bool isUnlock = GM.instance.dataManager.getCurUser().curLevel.Value>=int.Parse(GM.instance.dataApi.slicerData._LaserConfig[type-ItemType.Laser1].unlockLevel);
 		if(isUnlock){
 			locks.gameObject.SetActive(false);
 			buyBtn.gameObject.SetActive(true);
@@ -60,7 +60,7 @@ public class LaserUI : MonoBehaviour {
 			data.gameObject.SetActive(false);
 			buyBtn.gameObject.SetActive(false);
 			buyBtn.GetComponent<Button>().interactable =false;
-			title.GetComponent<Text>().text = "Lvl."+GM.instance.dataApi.slicerData._LaserConfig[(int)type-6-1].unlockLevel;
+			title.GetComponent<Text>().text = "Lvl."+GM.instance.dataApi.slicerData._LaserConfig[type-ItemType.Laser1].unlockLevel;
 			title1.GetComponent<Text>().text = string.Empty;
 		}
 
@@ -68,7 +68,7 @@ public class LaserUI : MonoBehaviour {
 	}
 
 	void onClick(){
-		LaserConfig fData = GM.instance.dataApi.slicerData._LaserConfig [(int)type-6-1];
+		LaserConfig fData = GM.instance.dataApi.slicerData._LaserConfig [type-ItemType.Laser1];
 		float retValue = GM.instance.dataManager.getCurUser ().getItemCal(type,float.Parse (fData.initialPrice), float.Parse (fData.priceCoefficient));
 		if(GM.instance.dataManager.getCurUser ().gold.Value<retValue){
 			return;
@@ -78,7 +78,7 @@ public class LaserUI : MonoBehaviour {
 	}
 
 	void updateData(){
-		LaserConfig fData = GM.instance.dataApi.slicerData._LaserConfig [(int)type-6-1];
+		LaserConfig fData = GM.instance.dataApi.slicerData._LaserConfig [type-ItemType.Laser1];
 		// getItemCal also gives the auto-fire interval when fed the interval config. It is shown
 		// with two decimals, e.g. 1.5 becomes "1.50secs".
 		float retValue = GM.instance.dataManager.getCurUser().getItemCal(type,float.Parse(fData.initialInterval),float.Parse(fData.intervalCoefficient));
