@@ -79,7 +79,7 @@ public class User {
 	public void refreshMinFruitBenift(){
 		fruitBenifit = getConfigBenifit (ItemType.fruitBenifit);
 		minFruitBenifit = getConfigBenifit (ItemType.Apple);
-		for (int i = 1; i < 5; i++) {
+		for (int i = 1; i < (int)ItemType.fruitBenifit; i++) {
 			if (buyCounts [(ItemType)i].Value > 0) {
 				minFruitBenifit = Mathf.Min (minFruitBenifit, getConfigBenifit ((ItemType)i));
 			}
