@@ -52,10 +52,10 @@ public class utils
 			if (result [1] > 0) {
 				return result [0].ToString ("f2")+getDanWei(result[1]);
 			} else {
-				return ((int)result [0]).ToString()+getDanWei(result[1]);
+				return num.ToString()+getDanWei(result[1]);
 			}
 		} else {
-			return ((int)result [0]).ToString()+getDanWei(result[1]);
+			return num.ToString()+getDanWei(result[1]);
 		}
 	}
 
