@@ -139,7 +139,8 @@ public static class Scene {
 		add ("LaserMgr", null, 0, 0).AddComponent<LaserMgr> ().unit = lasers [0];
 	}
 
-	// Prints every active text, button state, slider and whole fruit on screen by its scene path.
+	// Prints every active text, button and image state, slider, scroll position, canvas scaler
+	// match, payout text and whole fruit on screen by its scene path.
 	public static void show () {
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform> ()) {
 			string path = t.gameObject.name;
@@ -150,6 +151,10 @@ public static class Scene {
 			Button button = t.GetComponent<Button> ();
 			Slider slider = t.GetComponent<Slider> ();
 			Slicer2D fruit = t.GetComponent<Slicer2D> ();
+			Image image = t.GetComponent<Image> ();
+			ScrollRect scroll = t.GetComponent<ScrollRect> ();
+			CanvasScaler scaler = t.GetComponent<CanvasScaler> ();
+			TextMesh payout = t.GetComponent<TextMesh> ();
 			if (text != null) {
 				Console.WriteLine (path + ": " + text.text);
 			}
@@ -158,6 +163,18 @@ public static class Scene {
 			}
 			if (slider != null) {
 				Console.WriteLine (path + " = " + slider.value.ToString ("f2"));
+			}
+			if (image != null) {
+				Console.WriteLine (path + (image.enabled ? " [on]" : " [off]"));
+			}
+			if (scroll != null) {
+				Console.WriteLine (path + " scrolled to " + scroll.normalizedPosition.x.ToString ("f2"));
+			}
+			if (scaler != null) {
+				Console.WriteLine (path + " match " + scaler.matchWidthOrHeight);
+			}
+			if (payout != null) {
+				Console.WriteLine (path + ": " + payout.text);
 			}
 			if (fruit != null && fruit.enabled && t.position.y > -10) {
 				Console.WriteLine (path + " falling at " + t.position);
@@ -169,6 +186,7 @@ public static class Scene {
 public class Program {
 	static void Main () {
 		Scene.build ();
+		Engine.step (Time.deltaTime);
 		for (string line; (line = Console.ReadLine ()) != null && line != "quit";) {
 			string[] words = line.Split (' ', 2);
 			switch (words [0]) {
